@@ -22,7 +22,7 @@ public class Building : MonoBehaviour
     [SerializeField]
     UnitBuilder unitBuilder;
 
-    public enum BuildingType { Wall, Tower, Main, Barracks }
+    public enum BuildingType { Wall, Tower, Main, Barracks, Target }
     InvasionUnit shootTarget;
     float shootRange;
     float shootCooldown;

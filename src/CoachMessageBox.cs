@@ -17,7 +17,7 @@ public class CoachMessageBox : MonoBehaviour {
             headingText.text = "GOOD NEWS";
             bodyText.text = "New units: ARCHER and KNIGHT";
             // A volume above 1 boosts this voice line, and it is not played when sounds are muted.
-            Sounds.Instance.Play(Sounds.Instance.GS.MaleAdvisor6_GoodNewsMyLord_TorriDex, 1.5f);
+            Sounds.Instance.Play(Sounds.Instance.GS.MaleAdvisor6_GoodNewsMyLord_JohnGallino, 1.5f);
         }
         else if (levelNum == 2) {
             headingText.text = "YOUR MISSION";

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JalvoLio;
 
 /// <summary>
 /// Scene singleton that tracks play time, polls for win or loss, and runs the delayed result screen
@@ -142,7 +141,7 @@ public class GameController : MonoBehaviour
         if(result == GameResultsSetup.GameResultType.Won)
         {
             Sounds.Instance.Play(Sounds.Instance.GS.trumpet_chime_3, 0.10f);
-            Sounds.Instance.Play(Sounds.Instance.GS.MaleAdvisor6_MissionComplete_TorriDex, 1.5f);
+            Sounds.Instance.Play(Sounds.Instance.GS.MaleAdvisor6_MissionComplete_JohnGallino, 1.5f);
             delayBeforeShowingGameFinished = 0.5f;
             delayBeforeGoingToGameResults = 3f;
         }

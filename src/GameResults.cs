@@ -19,16 +19,16 @@ public class GameResults : MonoBehaviour {
 		GamePlaySetup gameSetup = GamePlaySetup.Instance;
 		GameResultsSetup resultsSetup = GameResultsSetup.Instance;
 		// LevelNum is zero-based, so it is shown plus one.
-		wonText.text = "MISSION " + (gameSetup.LevelNum + 1) + " " + (resultsSetup.Result == MatchResult.WIN ? "COMPLETED!" : "FAILED");
+		wonText.text = "MISSION " + (gameSetup.LevelNum + 1) + " " + (resultsSetup.Result == GameResultsSetup.GameResultType.Won ? "COMPLETED!" : "FAILED");
 		timeText.UpdateTime(resultsSetup.Seconds);
 		// "NEW BEST" needs a win that is strictly faster. A BestTime of 0 or less counts as no
 		// record, and the text is left empty.
-		if (resultsSetup.Seconds < gameSetup.BestTime && resultsSetup.Result == MatchResult.WIN) bestTimeText.text = "NEW BEST!";
+		if (resultsSetup.Seconds < gameSetup.BestTime && resultsSetup.Result == GameResultsSetup.GameResultType.Won) bestTimeText.text = "NEW BEST!";
 		else if (gameSetup.BestTime > 0) bestTimeText.text = "BEST: " + DtUtils.GetTimeFromSeconds(gameSetup.BestTime);
 		else bestTimeText.text = string.Empty;
 		replayButton.SetLevel(gameSetup.LevelNum);
 		replayButton.SetText("Replay Mision");
-		if (resultsSetup.Result == MatchResult.WIN) {
+		if (resultsSetup.Result == GameResultsSetup.GameResultType.Won) {
 			// After the last level there is no next mission, so the finished-all-levels modal is
 			// shown instead.
 			if (gameSetup.LevelNum+1 >= MapsManager.TOTAL_LEVELS) {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DuloGames.UI;
 
 /// <summary>
 /// Serialized fields store the number, so inserting members here changes existing selections.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DuloGames.UI;
 
 public enum MainUiScreen {
 	NotSet = -1,

@@ -38,7 +38,7 @@ public class Shooter : MonoBehaviour {
     /// so it can never hit anything.
     /// </summary>
     void Start () {
-        if (invasUnit.UnitTypeVal == InvasionUnit.UnitType.NormalRange)
+        if (invasUnit.UnitTypeVal == InvasionUnit.UnitType.Melee)
         {
             attackRange = 4;
             attackCooldown = 1.25f;

@@ -31,7 +31,7 @@ public class Stats
         int totalFails = GetTotalFails();
         int totalWins = GetTotalWins();
 
-        if (results.Result == GameResultsSetup.GameResult.VICTORY)
+        if (results.Result == GameResultsSetup.GameResultType.Won)
         {
             numComps++;
             totalWins++;

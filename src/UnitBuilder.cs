@@ -95,7 +95,7 @@ public class UnitBuilder : MonoBehaviour {
     private float GetBuildLength(InvasionUnit.UnitType unitType)
     {
         float buildLength = 99;
-        if (unitType == InvasionUnit.UnitType.NormalRange)
+        if (unitType == InvasionUnit.UnitType.Melee)
         {
             buildLength = 8;
         }

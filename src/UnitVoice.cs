@@ -34,7 +34,7 @@ public class UnitVoice : MonoBehaviour
         Sounds.Instance.Play(Sounds.Instance.GS.ascend_chime_bright, 0.25f);
         AudioClip clip = null;
         // The type must be set first; a type not listed leaves the clip null and no voice plays.
-        if (unitType == InvasionUnit.UnitType.NormalRange)
+        if (unitType == InvasionUnit.UnitType.Melee)
         {
             clip = Sounds.Instance.GS.Male6_RideToVictory_ToddBooth;
         }
@@ -53,7 +53,7 @@ public class UnitVoice : MonoBehaviour
     public void Selected()
     {
         AudioClip clip = null;
-        if (unitType == InvasionUnit.UnitType.NormalRange)
+        if (unitType == InvasionUnit.UnitType.Melee)
         {
             // Random.Range with ints excludes the top value, so this picks each of the two lines
             // half the time.
@@ -92,7 +92,7 @@ public class UnitVoice : MonoBehaviour
     public void Moved()
     {
         AudioClip clip = null;
-        if (unitType == InvasionUnit.UnitType.NormalRange)
+        if (unitType == InvasionUnit.UnitType.Melee)
         {
             if (Random.Range(0, 100) >= 50)
             {
@@ -132,7 +132,7 @@ public class UnitVoice : MonoBehaviour
     public void SetAttack()
     {
         AudioClip clip = null;
-        if (unitType == InvasionUnit.UnitType.NormalRange)
+        if (unitType == InvasionUnit.UnitType.Melee)
         {
             if (Random.Range(0, 100) >= 50)
             {
@@ -172,7 +172,7 @@ public class UnitVoice : MonoBehaviour
     public void Attack()
     {
         AudioClip clip = null;
-        if (unitType == InvasionUnit.UnitType.NormalRange
+        if (unitType == InvasionUnit.UnitType.Melee
             || unitType == InvasionUnit.UnitType.ShortRange)
         {
             if (Random.Range(0, 100) >= 50)
@@ -207,7 +207,7 @@ public class UnitVoice : MonoBehaviour
     public void Died()
     {
         AudioClip clip = null;
-        if (unitType == InvasionUnit.UnitType.NormalRange)
+        if (unitType == InvasionUnit.UnitType.Melee)
         {
             clip = Sounds.Instance.GS.Male6_Death2_ToddBooth;
         }

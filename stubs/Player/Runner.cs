@@ -61,7 +61,7 @@ public class Runner
         }
         mouse = new Vector3(p.x, p.y, 0);
         Engine.FrameInput down = Input(TouchPhase.Began, Vector2.zero, shift);
-        down.mouseDown = down.mouseHeld = true;
+        down.mouseDown = true;
         Frame(down);
         Engine.FrameInput up = Input(TouchPhase.Ended, Vector2.zero, shift);
         up.mouseUp = true;
@@ -74,15 +74,13 @@ public class Runner
         int n = Math.Max(1, (int)Math.Round(seconds * 60));
         mouse = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         Engine.FrameInput f = Input(TouchPhase.Began, Vector2.zero, false);
-        f.mouseDown = f.mouseHeld = true;
+        f.mouseDown = true;
         Frame(f);
         Vector2 d = new Vector2(dx / n, dy / n);
         for (int i = 0; i < n; i++)
         {
             mouse = new Vector3(mouse.x + d.x, mouse.y + d.y, 0);
-            f = Input(TouchPhase.Moved, d, false);
-            f.mouseHeld = true;
-            Frame(f);
+            Frame(Input(TouchPhase.Moved, d, false));
         }
         f = Input(TouchPhase.Ended, Vector2.zero, false);
         f.mouseUp = true;
@@ -285,7 +283,7 @@ public class Runner
         f.mousePosition = mouse;
         if (shift) f.keysHeld.Add(KeyCode.LeftShift);
         if (phase != null)
-            f.touches.Add(new Touch { position = new Vector2(mouse.x, mouse.y), deltaPosition = delta, phase = phase.Value, fingerId = 0 });
+            f.touches.Add(new Touch { position = new Vector2(mouse.x, mouse.y), deltaPosition = delta, phase = phase.Value });
         return f;
     }
 

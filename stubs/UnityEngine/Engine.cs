@@ -16,7 +16,7 @@ namespace UnityEngine
     {
         public class FrameInput
         {
-            public bool mouseDown, mouseUp, mouseHeld;
+            public bool mouseDown, mouseUp;
             public Vector3 mousePosition;
             public List<KeyCode> keysHeld = new List<KeyCode>();
             public List<KeyCode> keysUp = new List<KeyCode>();

@@ -16,7 +16,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -32,7 +31,6 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) => button == 0 && current.mouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && current.mouseUp;
-        public static bool GetMouseButton(int button) => button == 0 && (current.mouseHeld || current.mouseDown);
         public static bool GetKey(KeyCode key) => current.keysHeld.Contains(key);
         public static bool GetKeyUp(KeyCode key) => current.keysUp.Contains(key);
         public static Touch GetTouch(int index) => current.touches[index];

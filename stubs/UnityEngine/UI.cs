@@ -7,18 +7,13 @@ using System.Reflection;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     /// <summary>
-    /// Listeners added at run time, and persistent calls (target, method name, optional argument) as the
-    /// editor would store them; Instantiate copies the persistent ones with their targets remapped.
+    /// Persistent calls (target, method name, optional argument) as the editor would store them;
+    /// Instantiate copies them with their targets remapped.
     /// </summary>
     public class UnityEvent
     {
-        private readonly List<UnityAction> listeners = new List<UnityAction>();
         private readonly List<Tuple<Object, string, object>> calls = new List<Tuple<Object, string, object>>();
-
-        public void AddListener(UnityAction call) => listeners.Add(call);
 
         /// <summary>For the host: a call of target's method by name, with no argument or the one given.</summary>
         public void AddPersistentListener(Object target, string methodName, object argument = null)
@@ -41,17 +36,6 @@ namespace UnityEngine.Events
                     continue;
                 }
                 Engine.Call(m, call.Item1, count == 0 ? null : new object[] { call.Item3 });
-            }
-            foreach (UnityAction listener in listeners.ToList())
-            {
-                try
-                {
-                    listener();
-                }
-                catch (Exception e)
-                {
-                    Console.WriteLine(e);
-                }
             }
         }
 

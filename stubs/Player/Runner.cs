@@ -125,14 +125,7 @@ public class Runner
             Console.WriteLine("press " + name + ": no such button");
             return;
         }
-        try
-        {
-            button.onClick.Invoke();
-        }
-        catch (Exception e)
-        {
-            Console.WriteLine(e.InnerException ?? e);
-        }
+        button.onClick.Invoke();
         After();
     }
 

@@ -47,11 +47,7 @@ namespace UnityEngine
         /// <summary>The product of the scales up the hierarchy.</summary>
         public Vector3 lossyScale => par is null ? localScl : Vector3.Scale(par.lossyScale, localScl);
 
-        public Transform parent
-        {
-            get => par;
-            set => SetParent(value);
-        }
+        public Transform parent => par;
 
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;

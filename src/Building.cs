@@ -97,8 +97,6 @@ public class Building : MonoBehaviour
 
     void Update()
     {
-        // No return here, so a dead shooter still searches and fires during the 0.25 s before
-        // removal.
         if (isDead)
         {
 			// remove building after slight delay
@@ -107,6 +105,7 @@ public class Building : MonoBehaviour
             {
                 RemoveBuilding();
             }
+            return;
         }
 
 		// search and shoot, only if it can shoot

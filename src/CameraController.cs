@@ -179,9 +179,7 @@ public class CameraController : MonoBehaviour
                 camPos.x += (frameVelocityX * Time.deltaTime);
                 camPos.z += (frameVelocityZ * Time.deltaTime);
                 cam.transform.position = GetClampedPos(camPos.x, camPos.z);
-                // Compares t against inertiaDuration rather than 1, so velocities are zeroed once
-                // t reaches 0.85, before the decay to zero finishes.
-                if (t >= inertiaDuration)
+                if (t >= 1)
                 {
                     scrollVelocityX = 0;
                     scrollVelocityZ = 0;

@@ -226,9 +226,8 @@ public class Shooter : MonoBehaviour {
                         if (b.Type != Building.BuildingType.Target
                             || closest.Type == Building.BuildingType.Target)
                         {
-                            // closestDist is not updated on this switch, so later candidates are
-                            // still compared with the first distance recorded.
                             closest = b;
+                            closestDist = dist;
                         }
                     } 
                     else if (closest.Type == Building.BuildingType.Target

@@ -186,14 +186,13 @@ public class UnitVoice : MonoBehaviour
         }
         else if (unitType == InvasionUnit.UnitType.LongRange)
         {
-            // Both branches choose the same clip.
             if (Random.Range(0, 100) >= 50)
             {
                 clip = Sounds.Instance.GS.Male23_Exert4_ChrisGrant;
             }
             else
             {
-                clip = Sounds.Instance.GS.Male23_Exert4_ChrisGrant;
+                clip = Sounds.Instance.GS.Male31_Exert5_DaveCain;
             }
         }
 

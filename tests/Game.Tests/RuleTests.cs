@@ -173,6 +173,38 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Targets_UnitTakesTheNearestBuildingInRange_DestroyedBuildingFiresNoMore()
+    {
+        PlayMission(2);
+        InvasionUnit unit = InvasionUnitManager.Instance.GetUnits().First(u => u.transform.position.x == -3.5f && u.transform.position.z == -20);
+        List<Building> enemy = BuildingManager.Instance.GetBuildings().Where(b => b.PlayerNum != unit.PlayerNum).ToList();
+        Vector3[] offsets = { new Vector3(5, 0, 0), new Vector3(-3, 0, 0), new Vector3(0, 0, 4) };
+        for (int i = 0; i < enemy.Count; i++)
+            enemy[i].transform.position = unit.transform.position + (i < offsets.Length ? offsets[i] : new Vector3(0, 0, 30));
+        Run("press Start", "press Start", "tap -3.5 -20", "wait 0.1");
+        Assert.Same(enemy[1].gameObject, unit.GetComponent<Shooter>().ShootTarget);
+
+        Launch();
+        Run("wait 0.1");
+        Building tower = BuildingManager.Instance.GetBuildings().First(b => b.Type == Building.BuildingType.Tower);
+        Capture(() => tower.Attacked(75));
+        InvasionUnitManager.Instance.GetUnits()[0].transform.position = tower.transform.position + new Vector3(0, 0, -5);
+        Run("wait 2");
+        Assert.Empty(Shown("building Tower"));
+        Assert.All(Shown("unit"), line => Assert.Contains(" health 1.00 ", line));
+    }
+
+    [Fact]
+    public void CameraGlide_EasesToAStopOverItsWholeDuration()
+    {
+        Run("drag -300 0 0.1", "wait 0.75");
+        float late = Camera.main.transform.position.x;
+        Run("wait 0.5");
+        float settled = Camera.main.transform.position.x;
+        Assert.InRange(settled - late, 0.05f, 0.2f);
+    }
+
+    [Fact]
     public void UnitBuilder_SpawnsInRowsOfFour_CapOfEightShakesTheCount()
     {
         PlayMission(4, barracks: 1);

@@ -20,7 +20,7 @@ public class BackButton : MonoBehaviour {
 		}
 	}
 	
-	public virtual void FixedUpdate() {
+	public virtual void Update() {
 		// Escape also corresponds to the Android back key, so the hardware back key acts as this
 		// button.
 		if (Input.GetKeyUp(KeyCode.Escape)) {

@@ -158,6 +158,11 @@ public class Building : MonoBehaviour
 
     void Die()
     {
+        // A building hit again in its delay before removal dies only once.
+        if (isDead)
+        {
+            return;
+        }
         isDead = true;
         healthBar.gameObject.SetActive(false);
 

@@ -58,13 +58,13 @@ public class GameSounds : MonoBehaviour
 	public AudioSource audioSource;
 
     /// <summary>
-    /// If an object named "GameSounds" already exists, this copy is destroyed, which relies on the
-    /// kept object having exactly that name. If this object carries that name itself, Find returns
-    /// it and it destroys itself.
+    /// If another object named "GameSounds" already exists, this copy is destroyed, which relies on
+    /// the kept object having exactly that name.
     /// </summary>
     public virtual void Awake()
     {
-        if(GameObject.Find("GameSounds") != null)
+        GameObject found = GameObject.Find("GameSounds");
+        if(found != null && found != gameObject)
         {
             Destroy(gameObject);
         } else

@@ -309,9 +309,9 @@ public class InvasionUnit : MonoBehaviour
 		healthBar.gameObject.SetActive(false);
 		unitComponent.selectionVisual.SetActive(false);
 		Destroy(shooter);
-		// This assumes the unit was selected at least once, since the steering reference is only
-		// set from input.
-		apexSteerableUnitComp.enabled = false;
+		// The steering reference is only set from input, so the component is looked up here for a
+		// unit that was never selected.
+		GetComponent<Apex.Steering.SteerableUnitComponent>().enabled = false;
 
 		unitVisual.Die();
 		unitVoice.Died();

@@ -235,6 +235,7 @@ public class Shooter : MonoBehaviour {
                     {
                         // if closest is a target and b is not, prefer b even though it is not closer
                         closest = b;
+                        closestDist = dist;
                     }
                 }
             }

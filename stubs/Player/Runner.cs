@@ -87,7 +87,7 @@ public class Runner
         Frame(f);
     }
 
-    // Held for a frame and until the next frame has a fixed step (GetKeyUp is read in FixedUpdate), then released.
+    // Held for a frame, then released.
     private void Key(string name)
     {
         KeyCode key;
@@ -96,12 +96,9 @@ public class Runner
             Console.WriteLine("key " + name + ": no such key");
             return;
         }
-        for (int i = 0; i == 0 || (i < 5 && !Engine.NextFrameHasFixedStep); i++)
-        {
-            Engine.FrameInput held = Input();
-            held.keysHeld.Add(key);
-            Frame(held);
-        }
+        Engine.FrameInput held = Input();
+        held.keysHeld.Add(key);
+        Frame(held);
         Engine.FrameInput up = Input();
         up.keysUp.Add(key);
         Frame(up);

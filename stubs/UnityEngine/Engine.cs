@@ -103,8 +103,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool NextFrameHasFixedStep => accumulator + FrameStep * Time.timeScale >= FixedStep - 1e-6;
-
         /// <summary>One frame of 1/60 s: Start, fixed steps with physics, Start, Update, coroutines, then destroys and a scene load.</summary>
         public static void RunFrame(FrameInput input)
         {

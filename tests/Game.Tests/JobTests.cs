@@ -41,8 +41,12 @@ public class JobTests : GameTest
         Assert.Equal("text SettingsScreenTitle: SETTINGS", Shown("text")[0]);
         Assert.Empty(Shown("button Settings"));
         Assert.Contains("button Back", Shown("button Back"));
-        Run("key Escape");
-        Assert.Equal(new[] { "text ShopTabTitle: SHOP" }, Shown("text"));
+        // Each press releases the key one frame later than the last, so it falls on every frame of the fixed-step cycle.
+        for (int frame = 0; frame < 6; frame++)
+        {
+            Run("press Settings", "wait 0.0167", "key Escape");
+            Assert.Equal(new[] { "text ShopTabTitle: SHOP" }, Shown("text"));
+        }
 
         Run("press Home", "press Play");
         Assert.Equal("text LevelSelectScreenTitle: MISSIONS", Shown("text")[0]);
@@ -145,6 +149,10 @@ public class JobTests : GameTest
         Assert.Equal(new[] { "unit Melee at (-6.5, -19.5) health 1.00 alive" }, Shown("unit"));
         Assert.False(Find("Display").activeSelf);
         Assert.Equal(new[] { "text UnitCount: 1/8" }, Shown("text UnitCount"));
+
+        // The trained unit was never selected; it still dies with its voice.
+        Run("wait 1");
+        Assert.Contains("sound Male6_Death2_ToddBooth", Capture(() => InvasionUnitManager.Instance.GetUnits()[0].Attacked(60)));
     }
 
     [Fact]

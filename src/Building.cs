@@ -147,7 +147,7 @@ public class Building : MonoBehaviour
                 healthBar.gameObject.SetActive(true);
             }
             // Example: a 75 hit point tower hit for 1.5 shows 73.5 / 75 = 0.98.
-            healthBar.SetFillPct((float)curHitPoints / (float)totHitPoints);
+            healthBar.SetFillPct(curHitPoints / totHitPoints);
         }
         if (curHitPoints <= 0)
         {

@@ -163,7 +163,7 @@ public class GameController : MonoBehaviour
 
         // Play time is floored to whole seconds. The result must be stored before stats are
         // recorded and before the screen reads it.
-        GameResultsSetup.Instance = new GameResultsSetup(result, (int)Mathf.FloorToInt(secondsPlayed) );
+        GameResultsSetup.Instance = new GameResultsSetup(result, Mathf.FloorToInt(secondsPlayed) );
 
         Stats.Instance.RecordStatsFromGamePlay(GamePlaySetup.Instance, GameResultsSetup.Instance);
 

@@ -48,7 +48,7 @@ public class LevelDisplayer : MonoBehaviour {
     }
 
     private PlayLevelButton CreatePlayLevelButton(int levelNum, float rowHeight) {
-        GameObject newHireButton = Instantiate(playLevelButtonPrefab) as GameObject;
+        GameObject newHireButton = Instantiate(playLevelButtonPrefab);
         newHireButton.transform.SetParent(scrollSize.gameObject.transform);
         // Resets the offset kept by SetParent before the anchored position is applied.
         newHireButton.transform.localPosition = new Vector3(0, 0, 0);

@@ -122,17 +122,17 @@ public class MapGenerator : MonoBehaviour
 						// offset undoes the first rather than going 2 to the right.
 						pos = new Vector3(pos.x-2f, pos.y, pos.z);
 
-						GameObject unit = (GameObject) GameObject.Instantiate (unitPrefab, pos, Quaternion.identity);
+						GameObject unit = GameObject.Instantiate (unitPrefab, pos, Quaternion.identity);
 						unit.transform.SetParent(gameObject.transform);
 
 						pos = new Vector3(pos.x+2f, pos.y, pos.z);
 
-						GameObject unit2 = (GameObject) GameObject.Instantiate (unitPrefab, pos, Quaternion.identity);
+						GameObject unit2 = GameObject.Instantiate (unitPrefab, pos, Quaternion.identity);
 						unit2.transform.SetParent(gameObject.transform);
 					}
 					else
 					{
-						GameObject unit = (GameObject) GameObject.Instantiate (unitPrefab, pos, Quaternion.identity);
+						GameObject unit = GameObject.Instantiate (unitPrefab, pos, Quaternion.identity);
 						unit.transform.SetParent(gameObject.transform);
 					}
 
@@ -165,7 +165,7 @@ public class MapGenerator : MonoBehaviour
 						blockPrefab = mapBlockPrefab_EmptyWithCollider;
 					}
 
-					GameObject block = (GameObject) GameObject.Instantiate (blockPrefab, pos, Quaternion.identity);
+					GameObject block = GameObject.Instantiate (blockPrefab, pos, Quaternion.identity);
 					block.transform.SetParent(gameObject.transform);
 				}
 
@@ -174,7 +174,7 @@ public class MapGenerator : MonoBehaviour
 				GameObject buildingPrefab = GetBuildingPrefab(curType);
 				if(buildingPrefab != null)
 				{
-					GameObject building = (GameObject) GameObject.Instantiate (buildingPrefab, pos, Quaternion.identity);
+					GameObject building = GameObject.Instantiate (buildingPrefab, pos, Quaternion.identity);
 					building.transform.SetParent(gameObject.transform);
 
 					Building b = building.GetComponent<Building>();
@@ -260,7 +260,7 @@ public class MapGenerator : MonoBehaviour
 
 	private void GenerateBlockThing(GameObject prefab, Vector3 position)
 	{
-		GameObject block = (GameObject) GameObject.Instantiate (prefab, position, Quaternion.identity);
+		GameObject block = GameObject.Instantiate (prefab, position, Quaternion.identity);
 		block.transform.SetParent(gameObject.transform);
 	}
 
@@ -490,7 +490,7 @@ public class MapGenerator : MonoBehaviour
 
 		Vector3 pos = new Vector3(posX, mapBlockPrefab_Grass.transform.position.y, posZ);
 
-		GameObject unit = (GameObject) GameObject.Instantiate (prefab, pos, Quaternion.identity);
+		GameObject unit = GameObject.Instantiate (prefab, pos, Quaternion.identity);
 		unit.transform.SetParent(gameObject.transform);
 
 		InvasionUnit invUnit = unit.GetComponent<InvasionUnit>();

@@ -157,7 +157,7 @@ public class Shooter : MonoBehaviour {
         if (shootTarget != null && gameObject != null)
         {
             Vector3 pos = gameObject.transform.position;
-            GameObject proj = (GameObject)Instantiate(projectilePrefab, pos, projectilePrefab.transform.rotation);
+            GameObject proj = Instantiate(projectilePrefab, pos, projectilePrefab.transform.rotation);
             ObstacleDestroyer proj_om = proj.GetComponent<ObstacleDestroyer>();
             proj_om.AttackDamage = attackDamage;
             Rigidbody proj_rb = proj.GetComponent<Rigidbody>();

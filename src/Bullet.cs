@@ -66,7 +66,7 @@ public class Bullet : MonoBehaviour
         InvasionUnit unit = target.gameObject.GetComponent<InvasionUnit>();
         if (unit != null)
         {
-            float killed = unit.Attacked(damage);
+            unit.Attacked(damage);
         }
 
         Destroy(this.gameObject);

@@ -28,7 +28,6 @@ public class HealthBar : MonoBehaviour
         Vector3 s = fill.transform.localScale;
         fill.transform.localScale = new Vector3(s.x, newY, s.z);
 
-        Vector3 p2 = bg.transform.position;
         fill.transform.localPosition = new Vector3(0, 1 - newY, 0);
 
         // Below 0.25 uses material index 2, below 0.75 index 1. At 0.75 or more the material is

@@ -257,7 +257,6 @@ public class Shooter : MonoBehaviour {
     {
         // distance from launch point to target in x-z plane.  Y ignored
         Vector3 dist = (target.position - start.position);
-        float savey = dist.y;
         dist.y = 0;
         float d = dist.magnitude;
         return d;

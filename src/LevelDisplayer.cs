@@ -48,14 +48,14 @@ public class LevelDisplayer : MonoBehaviour {
     }
 
     private PlayLevelButton CreatePlayLevelButton(int levelNum, float rowHeight) {
-        GameObject newHireButton = Instantiate(playLevelButtonPrefab);
-        newHireButton.transform.SetParent(scrollSize.gameObject.transform);
+        GameObject newLevelButton = Instantiate(playLevelButtonPrefab);
+        newLevelButton.transform.SetParent(scrollSize.gameObject.transform);
         // Resets the offset kept by SetParent before the anchored position is applied.
-        newHireButton.transform.localPosition = new Vector3(0, 0, 0);
+        newLevelButton.transform.localPosition = new Vector3(0, 0, 0);
         Vector2 buttonPos = new Vector2(firstButtonLocation.anchoredPosition.x, firstButtonLocation.anchoredPosition.y - (levelNum * rowHeight));
-        newHireButton.GetComponent<RectTransform>().anchoredPosition = buttonPos;
+        newLevelButton.GetComponent<RectTransform>().anchoredPosition = buttonPos;
 
-        PlayLevelButton playLevelButton = newHireButton.GetComponent<PlayLevelButton>();
+        PlayLevelButton playLevelButton = newLevelButton.GetComponent<PlayLevelButton>();
         playLevelButton.SetLevel(levelNum);
         return playLevelButton;
     }

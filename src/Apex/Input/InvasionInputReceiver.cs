@@ -141,10 +141,10 @@ namespace Apex.Input
 		private bool Selection()
 		{
 			// Shift appends to the current selection instead of replacing it.
-			bool starKeyDown = Input.GetKey(KeyCode.LeftShift); // hold shift to select more than 1
+			bool shiftKeyDown = Input.GetKey(KeyCode.LeftShift); // hold shift to select more than 1
 			
 			// selecting 
-			bool curSelUnitIsUserUnit = SelectUnit(Input.mousePosition, starKeyDown);
+			bool curSelUnitIsUserUnit = SelectUnit(Input.mousePosition, shiftKeyDown);
 
 			// did select
 			if(curSelUnitIsUserUnit)
@@ -191,8 +191,8 @@ namespace Apex.Input
 					Sounds.Instance.Play(Sounds.Instance.GS.light_click, 1.0f);
 				}
 				
-				bool starKeyDown = Input.GetKey(KeyCode.LeftShift); // hold shift to select more than 1
-				SetDestination(Input.mousePosition, starKeyDown);
+				bool shiftKeyDown = Input.GetKey(KeyCode.LeftShift); // hold shift to select more than 1
+				SetDestination(Input.mousePosition, shiftKeyDown);
 
 				// This also runs when SetDestination returned early on an invalid spot, so the
 				// first command event can fire without a move.
